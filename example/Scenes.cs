@@ -208,7 +208,7 @@ public static class Scenes
         ghost.enemy_speed = 2;
         ghost.minDistance = 1;
         ghost.maxDistance = ghost.ignoreDistance = 6;
-        ghost.stunDistance = 1.5f;
+        ghost.stunDistance = 2.5f;
         ghost.stunTimer = 3;
         ghost.stunPlayerForX = 1;
 
