@@ -71,6 +71,7 @@ public class InteractableObjectController : MonoBehaviour
         if (interactable && Input.GetButtonDown("Interact") && cooldownTimerWorking <= 0)
         {
             switchOnInteractableObject();
+            cooldownTimerWorking = cooldownTimer;
         }
 
         if (cooldownTimerWorking > 0)

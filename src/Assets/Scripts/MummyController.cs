@@ -199,7 +199,7 @@ public class MummyController : EnemyBase
     {
         if (Player.transform.position.x > this.transform.position.x)
         {
-            if (Player.GetComponent<PlayerController>().GetPlayerFacing() > 0)
+            if (Player.GetComponent<PlayerController>().GetPlayerFacing() < 0)
             {
                 Debug.Log("FACING");
                 attackWithEyes();
