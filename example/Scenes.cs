@@ -235,7 +235,7 @@ public static class Scenes
         Common("Menu", 50, Dagger(), gameWonMenu);
         Make("slider_BossHealth", parent: GameObject.Find("HUD")).AddComponent<Slider>().value = 1;
 
-        MummyController mummy = Enemy<MummyController>("Mummy", 20, 1.5f, "Enemy", 30, Arrow());
+        MummyController mummy = Enemy<MummyController>("Mummy", 20, 1.5f, "Enemy", 40, Arrow());
         Box<CapsuleCollider2D>(mummy.gameObject, 2, 3);
         mummy.gameObject.GetComponent<Rigidbody2D>().mass = 1000;
         mummy.gameObject.AddComponent<LineRenderer>();

@@ -1,4 +1,6 @@
+using System.Linq;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -18,6 +20,17 @@ static class Play
     public static T Get<T>(string name) { return GameObject.Find(name).GetComponent<T>(); }
 
     public static PlayerController Player { get { return Get<PlayerController>("Player"); } }
+
+    public static string Scene { get { return SceneManager.GetActiveScene().name; } }
+
+    public static int Count(string name) { return Host.Objects.Count(g => g.name == name); }
+
+    // The audio source that the AudioManager made for a clip, if it is still there.
+    public static AudioSource Sound(string clip)
+    {
+        Transform source = GameObject.Find("AudioManager").transform.Find(clip + " Source");
+        return source ? source.GetComponent<AudioSource>() : null;
+    }
 
     public static void Place(string name, float x, float y) { GameObject.Find(name).transform.position = new Vector3(x, y, 0); }
 }

@@ -67,7 +67,6 @@ namespace UnityEngine
         public float startWidth = 1, endWidth = 1;
 
         public void SetPosition(int index, Vector3 position) { positions[index] = position; }
-        public Vector3 GetPosition(int index) { return positions[index]; }
     }
 }
 
