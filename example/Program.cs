@@ -38,8 +38,10 @@ public static class Program
         if (words[0] == "click")
         {
             MethodInfo method = typeof(ButtonManager).GetMethod(words.Length > 1 ? words[1] : "");
-            if (method == null) throw new ArgumentException("ButtonManager has no public method " + (words.Length > 1 ? words[1] : ""));
-            method.Invoke(GameObject.Find("ButtonManager").GetComponent<ButtonManager>(), words.Skip(2).Take(method.GetParameters().Length).ToArray());
+            object[] arguments = words.Skip(2).ToArray();
+            if (method == null || method.GetParameters().Length != arguments.Length)
+                throw new ArgumentException("ButtonManager has no public method " + string.Join(" ", words.Skip(1)));
+            method.Invoke(GameObject.Find("ButtonManager").GetComponent<ButtonManager>(), arguments);
             Host.Step();
             return;
         }
