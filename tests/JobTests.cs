@@ -71,8 +71,10 @@ public class JobTests
         Assert.Equal(0.5f, player.L_heartCanisters[0].GetComponent<Image>().color.a);
         Play.Input("1");
         Assert.True(Play.Get<Animator>("Player").GetBool("IsDed"));
+        Play.Input("10");
+        Assert.Equal(1, Play.Count("Death Source"));
         Assert.Null(GameObject.Find("GameOverTitle"));
-        Play.Input("80");
+        Play.Input("70");
         Assert.NotNull(GameObject.Find("GameOverTitle"));
         Play.Input("260");
         Assert.Equal(100, Play.Player.player_CurrentHealth);
@@ -122,6 +124,10 @@ public class JobTests
         Assert.Equal(0, Play.Player.player_SpeedMultiplier);
         Play.Input("60");
         Assert.Equal(1, Play.Player.player_SpeedMultiplier);
+        Play.Place("Ghost", 58.5f, 1.31f);
+        Play.Input("10");
+        Assert.Equal(58.5f, GameObject.Find("Ghost").transform.position.x);
+        Play.Place("Ghost", 59.5f, 1.31f);
         Play.Input("1 Fire1");
         Play.Input("20");
         Assert.Equal(10, Play.Get<EnemyBase>("Ghost").enemy_currentHealth);

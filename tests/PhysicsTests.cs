@@ -16,6 +16,7 @@ public class PhysicsTests
         float rising = body.velocity.y;
         Play.Input("1 Jump");
         Assert.True(body.velocity.y < rising);
+        Assert.Throws<System.ArgumentException>(() => Play.Input("1 Horizontal=abc"));
     }
 
     [Fact]

@@ -37,11 +37,11 @@ public class GhostController : EnemyBase
 
             if (distance < ignoreDistance)
             {
-                Mathf.Clamp(distance, minDistance, maxDistance);
+                float clampedDistance = Mathf.Clamp(distance, minDistance, maxDistance);
 
                 float distanceBetweenMinAndMaxRange = maxDistance - minDistance;
 
-                float distanceFromMinToCurrent = distance - minDistance;
+                float distanceFromMinToCurrent = clampedDistance - minDistance;
                 float percentage = distanceFromMinToCurrent / distanceBetweenMinAndMaxRange;
 
                 moveLeftRight(directionToMoveHorizontal(), percentage);

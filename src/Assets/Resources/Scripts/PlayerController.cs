@@ -184,7 +184,7 @@ public class PlayerController : MonoBehaviour
             
             transform.rotation = Quaternion.Euler(transform.rotation.eulerAngles.x, 0, 0);    
         }
-        else
+        else if (!_Animator.GetBool("IsDed"))
         {
             playerDie();
             
