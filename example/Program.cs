@@ -49,7 +49,7 @@ public static class Program
         foreach (string word in words.Skip(1))
         {
             string[] axis = word.Split('=');
-            if (axis.Length == 2) Host.SetAxis(axis[0], float.TryParse(axis[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float value) ? value : throw new ArgumentException("Not a number: " + word));
+            if (axis.Length == 2) Host.SetAxis(axis[0], float.TryParse(axis[1], CultureInfo.InvariantCulture, out float value) ? value : throw new ArgumentException("Not a number: " + word));
             else Host.Press(word);
         }
         for (int i = 0; i < frames && !Host.quit; i++) Host.Step();
