@@ -206,8 +206,8 @@ public class EnemyBase : MonoBehaviour
 
     void updateHealthGUI()
     {
-        EnemyHealthGUI.GetComponent<Slider>().value = (float)enemy_currentHealth/(float)enemy_maxHealth;
-        Debug.Log((float)enemy_currentHealth / (float)enemy_maxHealth);
+        EnemyHealthGUI.GetComponent<Slider>().value = (float)enemy_currentHealth/enemy_maxHealth;
+        Debug.Log((float)enemy_currentHealth / enemy_maxHealth);
     }
 
     void addForce(float force)

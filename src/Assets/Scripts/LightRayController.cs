@@ -153,8 +153,7 @@ public class LightRayController : MonoBehaviour
     void calculateMeshOnCollider()
     {
         pc2 = gameObject.GetComponent<PolygonCollider2D>();
-        int numPoints = 0;
-        numPoints = pc2.GetTotalPointCount();
+        int numPoints = pc2.GetTotalPointCount();
 
         MeshFilter meshFilter = GetComponent<MeshFilter>();
         Mesh mesh = new Mesh();

@@ -70,7 +70,7 @@ public class MummyController : EnemyBase
                 }
             }
 
-            GameObject.Find("slider_BossHealth").GetComponent<Slider>().value = (float)(enemy_currentHealth / (float)enemy_maxHealth);
+            GameObject.Find("slider_BossHealth").GetComponent<Slider>().value = enemy_currentHealth / (float)enemy_maxHealth;
 
             if (enemy_currentHealth <= 0)
             {
@@ -112,7 +112,7 @@ public class MummyController : EnemyBase
 
         Destroy(projec1, 5);
 
-        if (((float)enemy_currentHealth / (float)enemy_maxHealth) <= .66f)
+        if (((float)enemy_currentHealth / enemy_maxHealth) <= .66f)
         {
             Debug.Log((enemy_currentHealth / enemy_maxHealth));
             currentStage = stages.stage2;
@@ -177,7 +177,7 @@ public class MummyController : EnemyBase
         Destroy(projec2, 6);
         Destroy(projec3, 7);
 
-        if (((float)enemy_currentHealth / (float)enemy_maxHealth) <= .33f)
+        if (((float)enemy_currentHealth / enemy_maxHealth) <= .33f)
         {
             currentStage = stages.stage3;
             canFireTimer = 6;
