@@ -11,9 +11,9 @@ public class AudioSourceController : MonoBehaviour
             _KillAfterPlay();
         }
 	}
-	public void setKillAfterPlay(bool _true){
+	public void setKillAfterPlay(bool value){
 
-		killAfterPlay=_true;
+		killAfterPlay=value;
 
 	}
     void _KillAfterPlay()
