@@ -309,7 +309,7 @@ public class PlayerController : MonoBehaviour
         {
             _Animator.SetTrigger("StandingToBat");
             transform.GetComponent<Rigidbody2D>().gravityScale = 0;
-            transform.GetComponent<Rigidbody2D>().velocity = new Vector3(0, 0, 0);
+            transform.GetComponent<Rigidbody2D>().velocity = Vector3.zero;
             transform.GetComponent<CapsuleCollider2D>().size = new Vector2(transform.GetComponent<CapsuleCollider2D>().size.x, 1);
             player_WorkingSpeed = player_BatSpeed;
             player_BatTimerWorking = player_BatTimer;
