@@ -70,7 +70,7 @@ public class MummyController : EnemyBase
                 }
             }
 
-            GameObject.Find("slider_BossHealth").GetComponent<Slider>().value = enemy_currentHealth / (float)enemy_maxHealth;
+            GameObject.Find("slider_BossHealth").GetComponent<Slider>().value = (float)enemy_currentHealth / enemy_maxHealth;
 
             if (enemy_currentHealth <= 0)
             {
